@@ -1,6 +1,6 @@
-using Teldevex.Heureka.DomainLayer.CommonForestModels;
-using Teldevex.Heureka.DomainLayer.Forest;
-using Teldevex.Heureka.DomainLayer.PluginHandling;
+using Slu.Heureka.DomainLayer.CommonForestModels;
+using Slu.Heureka.DomainLayer.Forest;
+using Slu.Heureka.DomainLayer.PluginHandling;
 
 namespace AgeToBreasthHeight_CHIN
 {

@@ -1,5 +1,6 @@
 using System;
 using Slu.Heureka.DomainLayer;
+using CommonForestModels = Slu.Heureka.DomainLayer.CommonForestModels;
 using Slu.Heureka.DomainLayer.Forest;
 using Slu.Heureka.DomainLayer.ProductionModel;
 
