@@ -191,14 +191,15 @@ namespace ChinPlugins.Tests
         public void GetVolumeUnderBark_ReadsEachTreeAtThePeriodInOrder()
         {
             PredictionUnit pUnit = new PredictionUnit();
-            pUnit.Trees.Add(new Tree { SpeciesGroup = SpeciesGroupCode.PinSyl, DiameterArray = new float[] { 20, 22 }, HeightArray = new double[] { 150, 160 }, BarkThicknessArray = new double[] { 1, 1 } });
-            pUnit.Trees.Add(new Tree { SpeciesGroup = SpeciesGroupCode.PicAbi, DiameterArray = new float[] { 28, 30 }, HeightArray = new double[] { 190, 200 }, BarkThicknessArray = new double[] { 1, 1 } });
+            pUnit.Trees.Add(new Tree { SpeciesGroup = SpeciesGroupCode.PinSyl, DiameterArray = new float[] { 20, 22 }, HeightArray = new double[] { 150, 160 }, BarkThicknessArray = new double[] { 1, 2 } });
+            pUnit.Trees.Add(new Tree { SpeciesGroup = SpeciesGroupCode.PicAbi, DiameterArray = new float[] { 28, 30 }, HeightArray = new double[] { 190, 200 }, BarkThicknessArray = new double[] { 1, 2 } });
 
             double[] volumes = _plugin.GetVolumeUnderBark(pUnit, 1);
 
-            // PinSyl: 1000 * 0.0000720519 * 22^1.820033 * 16^0.815551.
-            // PicAbi: 1000 * 0.0000919722 * 30^1.863978 * 20^0.831568.
-            Assert.Equal(new[] { 191.8314, 629.3213 }, Array.ConvertAll(volumes, v => Math.Round(v, 4)));
+            // The bark comes off the diameter: PinSyl 22 - 2, PicAbi 30 - 2.
+            // PinSyl: 1000 * 0.0000720519 * 20^1.820033 * 16^0.815551.
+            // PicAbi: 1000 * 0.0000919722 * 28^1.863978 * 20^0.831568.
+            Assert.Equal(new[] { 161.2812, 553.3777 }, Array.ConvertAll(volumes, v => Math.Round(v, 4)));
         }
 
         [Fact]

@@ -83,7 +83,7 @@ namespace TreeGrowth_CHIN
                         // Equation for diameter growth of Oak
                         // Litt	agd 30%	Q. petraea
                         //ln(G) = -1.8193+0.514*ln(d)-0.0335*d-0.0021*BAL+0.811*ln(SI)
-                        return Math.Exp((-1.8183) + 0.5140 * Math.Log(diameter) + (-0.0335 * diameter) + (-0.0021 * bal) + (0.811 * Math.Log(si)));
+                        return Math.Exp((-1.8193) + 0.5140 * Math.Log(diameter) + (-0.0335 * diameter) + (-0.0021 * bal) + (0.811 * Math.Log(si)));
 
                     }
                 // Contorta and Other have no equation here, so they fail the same way as any

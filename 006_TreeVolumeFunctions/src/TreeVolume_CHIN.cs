@@ -46,11 +46,16 @@ namespace TreeVolumeFunctions
 
         /// <summary>
         /// Power functions of diameter and height with fixed coefficients per species group; a zero
-        /// diameter or height gives zero volume.
+        /// diameter or height gives zero volume. Without bark, the bark thickness, in the
+        /// diameter's unit, comes off the diameter first.
         /// </summary>
         public static double CalcTreeVol(CommonForestModels.SpeciesGroupCode speciesGroup, double height, double diam, double bark, bool withBark)
         {
             double vol_dm3 = 0;
+            if (!withBark)
+            {
+                diam -= bark;
+            }
        
             switch (speciesGroup)
             {
