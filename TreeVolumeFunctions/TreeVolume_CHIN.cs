@@ -21,8 +21,7 @@ namespace TreeVolumeFunctions
         {
            // Height is scaled by 0.1 before it reaches the volume functions, which take it
            // together with the unscaled diameter.
-           double treevol = CalcTreeVol(tree.SpeciesGroup, tree.Height * 0.1, tree.Diameter, tree.BarkThickness, true);
-            return treevol;
+           return CalcTreeVol(tree.SpeciesGroup, tree.Height * 0.1, tree.Diameter, tree.BarkThickness, true);
         }
         /// <summary>
         /// Returns one volume per tree, in the same order as pUnit.Trees; an empty tree list gives
@@ -38,8 +37,7 @@ namespace TreeVolumeFunctions
                 var tree = pUnit.Trees[i];
                 // The period must be a valid index into every tree's height, diameter and bark
                 // arrays, otherwise indexing throws.
-                var loopTreevol = CalcTreeVol(tree.SpeciesGroup, tree.HeightArray[period] * 0.1, tree.DiameterArray[period], tree.BarkThicknessArray[period], false);
-                res[i] = loopTreevol;
+                res[i] = CalcTreeVol(tree.SpeciesGroup, tree.HeightArray[period] * 0.1, tree.DiameterArray[period], tree.BarkThicknessArray[period], false);
             }
             return res;
         }
